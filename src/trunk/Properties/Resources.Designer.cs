@@ -1,0 +1,31 @@
+namespace Rename_Helper.Properties {
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal class Resources {
+		private static System.Resources.ResourceManager resourceMan;
+		private static System.Globalization.CultureInfo resourceCulture;
+
+		internal Resources() {
+		}
+
+		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
+		internal static System.Resources.ResourceManager ResourceManager {
+			get {
+				if (resourceMan == null) {
+					System.Resources.ResourceManager temp = new System.Resources.ResourceManager("Rename_Helper.Properties.Resources", typeof(Resources).Assembly);
+					resourceMan = temp;
+				}
+				return resourceMan;
+			}
+		}
+
+		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
+		internal static System.Globalization.CultureInfo Culture {
+			get {
+				return resourceCulture;
+			}
+			set {
+				resourceCulture = value;
+			}
+		}
+	}
+}
