@@ -256,13 +256,13 @@ namespace Rename_Helper {
 			cb_sex.Size = new Size(160, 20);
 
 			but_load.Location = new Point(this.Width-180, 650);
-			but_load.Size = new Size(160, 20);
+			but_load.Size = new Size(160, 22);
 
 			but_save.Location = new Point(this.Width-180, 690);
-			but_save.Size = new Size(160, 20);
+			but_save.Size = new Size(160, 22);
 
 			but_help.Location = new Point(this.Width-180, 740);
-			but_help.Size = new Size(160, 20);
+			but_help.Size = new Size(160, 22);
 		}
 		//-------------------------------------
 		private void tb_evh(object sender, EventArgs e) {
@@ -277,6 +277,7 @@ namespace Rename_Helper {
 			displayParsed(parseString(replaceActs(tb_get_o.Text)));
 			displayParsed(parseString(replaceActs(tb_drop_s.Text)));
 			displayParsed(parseString(replaceActs(tb_drop_o.Text)));
+			rtb_preview.Select(0,0);
 		}
 		//-----------------------------------------
 		private void but_evh(object sender, EventArgs e) {
@@ -352,7 +353,7 @@ namespace Rename_Helper {
 				Color tBack = (Color)temp[1];
 				string tStr = (string)temp[2];
 				rtb_preview.AppendText(tStr);
-				rtb_preview.Find(tStr,strIndex,RichTextBoxFinds.MatchCase);
+				rtb_preview.Select(strIndex,tStr.Length);
 				rtb_preview.SelectionColor = tFore;
 				rtb_preview.SelectionBackColor = tBack;
 				strIndex = rtb_preview.Text.Length;
@@ -468,12 +469,13 @@ namespace Rename_Helper {
 					}
 				} else if (str[start+1] == '&') {
 					//Means just the ampersand.
+					parsed.Add(new object[]{tempFore,tempBack,"&"});
 					end = start + 2;
 				}
 				//Need to grab the rest of the string, and loop.
-				index = (str.IndexOf("&",end))-1; //This is where we start bumping out of a color code.
+				index = str.IndexOf("&",end); //This is where we start bumping out of a color code.
 				if (index < 0) { return parsed; }
-				parsed.Add(new object[]{tempFore,tempBack,str.Substring(end,(index-end)+1)});
+				parsed.Add(new object[]{tempFore,tempBack,str.Substring(end,index-end)});
 			}
 
 			return parsed;
