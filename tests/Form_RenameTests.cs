@@ -61,7 +61,6 @@ namespace Rename_Helper.Tests {
 			Get<TextBox>(f, "tb_title").Text = "a &c+rred&cw sword && &cgshield&&&&&b+rX";
 			//The preview shows its first line, not the blank lines after the last.
 			Assert.Equal(0, rtb.GetPositionFromCharIndex(0).Y);
-			f.Close();
 
 			Assert.StartsWith("a red sword & shield&&X\n\n", rtb.Text);
 			rtb.Select(2, 3);
@@ -70,6 +69,7 @@ namespace Rename_Helper.Tests {
 			Assert.Equal(Color.LightGray, rtb.SelectionColor);
 			rtb.Select(14, 6);
 			Assert.Equal(Color.Green, rtb.SelectionColor);
+			f.Close();
 		}
 		//-------------------------------------
 		[Fact]
