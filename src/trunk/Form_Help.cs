@@ -10,7 +10,7 @@ namespace Rename_Helper {
 		public Form_Help() {
 			Size = new Size(800,600);
 
-			this.Resize += new EventHandler(evh);
+			this.Resize += new EventHandler(resize_evh);
 
 			wb_help = new WebBrowser();
 			wb_help.Size = ClientSize;
@@ -24,7 +24,7 @@ namespace Rename_Helper {
 			this.Text = wb_help.DocumentTitle;
 		} //end wb_help_Navigated
 		//---------------------------
-		private void evh(object sender, EventArgs e) {
+		private void resize_evh(object sender, EventArgs e) {
 			wb_help.Size = ClientSize;
 		} //End Resize_evh
 	} //End Form_Help Class
