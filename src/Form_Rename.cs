@@ -366,7 +366,7 @@ namespace Rename_Helper {
 		//-------------------------
 		private string replaceActs(string str) {
 			string[]	toRep = new string[]{"$1N","$1e","$1m","$1n","$1s"};
-			string[]	the = new string[]{"$2N","$2e","$2m","$2n","$2s"};
+			string[]	itToRep = new string[]{"$2N","$2e","$2m","$2n","$2s"};
 			string[]	reps,itname,herher,hehis,zero;
 			int			x;
 
@@ -385,7 +385,7 @@ namespace Rename_Helper {
 
 			for (x = 0; x < toRep.Length; x++) {
 				str = str.Replace(toRep[x],reps[x]);
-				str = str.Replace(the[x],itname[x]);
+				str = str.Replace(itToRep[x],itname[x]);
 			}
 
 			return str;
