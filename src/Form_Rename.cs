@@ -344,7 +344,7 @@ namespace Rename_Helper {
 		}
 		//----------------------------------------------------
 		private void displayParsed(ArrayList parsed) {
-			object[] temp = new object[3];
+			object[] temp;
 			int strIndex = rtb_preview.Text.Length;
 			
 			for(int x = 0; x < parsed.Count; x++) {
